@@ -1,0 +1,48 @@
+using System;
+using System.Linq;
+using LocalDBApp.Model;
+using LocalDBApp.View;
+using Xunit;
+
+namespace LocalDBApp.Tests
+{
+    public class MessageTests : PhoneTest
+    {
+        [Fact]
+        public void SendShowsAndStoresTheMessage()
+        {
+            App app = Start();
+            string before = DateTime.Now.ToShortTimeString();
+            Send(app, "Hello");
+
+            UserInfoTable row = Assert.Single(Model(app).UserTable);
+            Assert.Contains(row.UserNameAndTime, new[] { "Galdaria  " + before, "Galdaria  " + DateTime.Now.ToShortTimeString() });
+            Assert.Equal("Hello", row.UserMessage);
+            Assert.Equal("Hello", Assert.Single(StoredRows()).UserMessage);
+        }
+
+        [Fact]
+        public void HistoryShowsEveryStoredRow()
+        {
+            Send(Start(), "earlier");
+            App app = Start();
+            Send(app, "now");
+            Tap(app, "History");
+
+            Assert.IsType<MessageHistoryView>(Page(app));
+            Assert.Equal(new[] { "earlier", "now" }, Model(app).UserTable.Select(row => row.UserMessage));
+        }
+
+        [Fact]
+        public void BackOpensANewMessageView()
+        {
+            App app = Start();
+            object first = Page(app);
+            Tap(app, "History");
+            Tap(app, "Back");
+
+            Assert.IsType<MessageView>(Page(app));
+            Assert.NotSame(first, Page(app));
+        }
+    }
+}
