@@ -22,6 +22,19 @@ namespace LocalDBApp.Tests
         }
 
         [Fact]
+        public void DraftAndListAreKeptWhenTheUserComesBack()
+        {
+            App app = Start();
+            Send(app, "Hello");
+            Model(app).SendMessage = "draft";
+            Tap(app, "History");
+            Tap(app, "Back");
+
+            Assert.Equal("Hello", Assert.Single(Model(app).UserTable).UserMessage);
+            Assert.Equal("draft", Model(app).SendMessage);
+        }
+
+        [Fact]
         public void HistoryShowsEveryStoredRow()
         {
             Send(Start(), "earlier");

@@ -35,6 +35,13 @@ namespace LocalDBApp.View
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
             base.OnNavigatedTo(e);
+            ((MessageViewModel)this.LayoutRoot.DataContext).PageLoadCommand.Execute("");
+        }
+
+        protected override void OnNavigatedFrom(NavigationEventArgs e)
+        {
+            base.OnNavigatedFrom(e);
+            ((MessageViewModel)this.LayoutRoot.DataContext).PageUnloadCommand.Execute("");
         }
 
     }
