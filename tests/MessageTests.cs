@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using LocalDBApp.Model;
 using LocalDBApp.View;
+using LocalDBApp.ViewModel;
 using Xunit;
 
 namespace LocalDBApp.Tests
@@ -44,6 +46,27 @@ namespace LocalDBApp.Tests
 
             Assert.IsType<MessageHistoryView>(Page(app));
             Assert.Equal(new[] { "earlier", "now" }, Model(app).UserTable.Select(row => row.UserMessage));
+        }
+
+        [Fact]
+        public void ShowMessageHistoryCommandTellsTheListOfTheStoredRows()
+        {
+            Send(Start(), "Hello");
+            MessageViewModel model = new MessageViewModel();
+            List<string> changed = new List<string>();
+            model.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+            model.ShowMessageHistoryCommand.Execute("");
+
+            Assert.Equal(new[] { "UserTable" }, changed);
+            Assert.Equal("Hello", Assert.Single(model.UserTable).UserMessage);
+        }
+
+        [Fact]
+        public void ARowReadBackHasTheStoredNameAndTime()
+        {
+            App app = Start();
+            Send(app, "Hello");
+            Assert.Equal(Model(app).UserTable[0].UserNameAndTime, Assert.Single(StoredRows()).UserNameAndTime);
         }
 
         [Fact]

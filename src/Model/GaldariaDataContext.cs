@@ -47,7 +47,7 @@ namespace LocalDBApp.Model
         }
 
         private string _username;
-        [Column]
+        [Column(Storage = "_username")]
         public string UserNameAndTime
         {
             get
@@ -57,9 +57,9 @@ namespace LocalDBApp.Model
             set
             {
                 {
-                    // Null is ignored, so a NULL column leaves the field null. Any other value
-                    // gets two spaces and the current short time appended on every set, including
-                    // when rows are loaded.
+                    // Null is ignored. Any other value gets two spaces and the current short time
+                    // appended; LINQ to SQL loads and stores the column through the field, so a
+                    // loaded row keeps the stored value.
                     if (value == null) return;
                     NotifyPropertyChanging("UserNameAndTime");
                    _username = value + "  " + DateTime.Now.ToShortTimeString();

@@ -92,8 +92,8 @@ namespace LocalDBApp.ViewModel
             // When click the History button, the UserTable collection is reloaded from the database
             ShowMessageHistoryCommand = new RelayCommand(() =>
                 {
-                    // This reads every row in table order and assigns the field directly.
-                    this.userTable = new ObservableCollection<UserInfoTable>(from p in this.galdariaDataContext.GaldariaTable select p);
+                    // This reads every row in table order and assigns it through UserTable, so the list is told.
+                    this.UserTable = new ObservableCollection<UserInfoTable>(from p in this.galdariaDataContext.GaldariaTable select p);
                 });
 
             // When the page loading, it will display the Usertable and Message textBox from Saved State usersetting
