@@ -54,13 +54,14 @@ namespace System.Windows
                     this.Set(target, attribute);
                 }
             }
+            ContentPropertyAttribute content = target == null ? null : target.GetType().GetCustomAttribute<ContentPropertyAttribute>();
+            PropertyInfo contentProperty = content == null ? null : target.GetType().GetProperty(content.Name);
             foreach (XElement child in element.Elements())
             {
                 int dot = child.Name.LocalName.IndexOf('.');
                 if (dot < 0)
                 {
-                    ContentPropertyAttribute content = target == null ? null : target.GetType().GetCustomAttribute<ContentPropertyAttribute>();
-                    this.Place(target, content == null ? null : target.GetType().GetProperty(content.Name), child);
+                    this.Place(target, contentProperty, child);
                 }
                 else
                 {
@@ -126,13 +127,17 @@ namespace System.Windows
                 return;
             }
             PropertyInfo property = target.GetType().GetProperty(name);
+            if (property == null)
+            {
+                return;
+            }
             Match binding = Binding.Match(attribute.Value);
-            if (property != null && binding.Success)
+            if (binding.Success)
             {
                 object source = Application.Current.Resources[binding.Groups[2].Value];
                 property.SetValue(target, source.GetType().GetProperty(binding.Groups[1].Value).GetValue(source, null), null);
             }
-            else if (property != null && property.PropertyType == typeof(string))
+            else if (property.PropertyType == typeof(string))
             {
                 property.SetValue(target, attribute.Value, null);
             }
