@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Windows;
 using Microsoft.Phone.Shell;
 using LocalDBApp.Model;
 using LocalDBApp.View;
@@ -32,7 +31,7 @@ namespace LocalDBApp.Tests
         {
             App app = Start();
             Assert.IsType<MessageView>(Page(app));
-            Assert.IsType<MessageViewModel>(((FrameworkElement)((MessageView)Page(app)).FindName("LayoutRoot")).DataContext);
+            Assert.IsType<MessageViewModel>(Model(app));
         }
 
         [Fact]
