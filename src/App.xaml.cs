@@ -87,7 +87,6 @@ namespace LocalDBApp
         private void Application_Deactivated(object sender, DeactivatedEventArgs e)
         {
              // No need to save the page's state here, as we can get allthe state from database.
-                PhoneApplicationPage messageviewpage = this.RootFrame.Content as PhoneApplicationPage;
         }
 
         // Code to execute when the application is closing (eg, user hit Back)

@@ -108,8 +108,7 @@ namespace LocalDBApp.ViewModel
                     {
                         // The cast throws InvalidCastException if the "MessageList" entry holds a
                         // value of another type.
-                        ObservableCollection<UserInfoTable> table =(ObservableCollection<UserInfoTable>) usersetting["MessageList"];
-                        UserTable = table;
+                        UserTable = (ObservableCollection<UserInfoTable>)usersetting["MessageList"];
                     }
                 });
 
